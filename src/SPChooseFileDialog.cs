@@ -97,23 +97,23 @@ namespace PriraTor.Plugins.SharePoint
 
             switch (SPNavigator.SelectedNode.Type)
             {
-                case SPNodeType.File:
+                case SPNodeType.NODE_DOCUMENT:
                     OK_Button.Text = OK_BUTTON_FILE_TEXT;
                     OK_Button.Enabled = _dialogMode == FileOrFolder.FILE;
                     break;
 
-                case SPNodeType.Folder:
+                case SPNodeType.NODE_FOLDER:
                     OK_Button.Text = OK_BUTTON_FOLDER_TEXT;
                     OK_Button.Enabled = _dialogMode == FileOrFolder.FOLDER;
                     break;
 
-                case SPNodeType.DocumentLibrary:
+                case SPNodeType.NODE_LIBRARY:
                     OK_Button.Text = OK_BUTTON_FOLDER_TEXT;
                     OK_Button.Enabled = _dialogMode == FileOrFolder.FOLDER;
                     break;
 
                 // Sites can never be chosen, in either mode.
-                case SPNodeType.Site:
+                case SPNodeType.NODE_SITE:
                     OK_Button.Text = OK_BUTTON_FOLDER_TEXT;
                     OK_Button.Enabled = false;
                     break;

@@ -513,7 +513,7 @@ namespace PriraTor.Plugins.SharePoint
                     // An unrecognised parameter value throws ArgumentException here, which the
                     // outer catch turns into a failed upload.
                     NamingConflictActions naming_conflict_action =
-                        NamingConflictActionFromName(PluginHelper.GetParameterValue(upload_parameters, NAMING_CONFLICT_ACTION));
+                        NamingConflictActionFromName(SPHelper.GetParameterValueById(upload_parameters, NAMING_CONFLICT_ACTION));
 
                     // An existing document with the same name may exist
                     if (naming_conflict_action == NamingConflictActions.AbortUpload && _connection.SharePoint.GetDocumentInfo(document_library.ID, folder) != null)

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PriraTor.Interfaces;
+using PriraTor.Plugins.SharePoint;
+using PriraTor.PluginUtils.Logging;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SharePoint.Tests
+{
+    /// <summary>
+    /// Does the capture host's part: a fresh copy of the demo sites, Initialise and Connect.
+    /// </summary>
+    public sealed class TestHost : ISystemSettings, ILogging, IDisposable
+    {
+        public readonly List<string> UserErrors = new List<string>();
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "sp-tests-" + Guid.NewGuid().ToString("N"));
+        public readonly Connection Connection = new Connection();
+        public bool Connected;
+
+        public TestHost(string site = "demo", string connector = "Standard", string authentication = "Default", string user = "", string password = "")
+        {
+            foreach (string file in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sites"), "*", SearchOption.AllDirectories))
+            {
+                string target = Root + file.Substring(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sites").Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            Environment.SetEnvironmentVariable("SHAREPOINT_STANDIN_ROOT", Root);
+
+            ISystemSettings settings = this;
+            ILogging log = this;
+            Connection.Initialise(ref settings, ref log);
+            UserConfigurableParameter[] parameters = Parameters(Connection.ConnectionParameters,
+                ("Site", site), ("Connector", connector), ("AuthenticationMethod", authentication), ("Username", user), ("Password", password));
+            Connected = Connection.Connect(ref parameters);
+        }
+
+        public string Site => Connection.SharePointURL;
+        public string PathOf(string relative) => Path.Combine(Root, "demo", relative);
+
+        public string Recent()
+        {
+            string value = "";
+            Connection.RecentDocumentProperty(1, ref value);
+            return value;
+        }
+
+        /// <summary>The handler's parameters with some values replaced, as the host hands them in.</summary>
+        public static UserConfigurableParameter[] Parameters(UserConfigurableParameter[] defaults, params (string id, string value)[] values)
+        {
+            return defaults.Select(p => new UserConfigurableParameter
+            {
+                ID = p.ID, Value = values.Where(v => v.id == p.ID).Select(v => v.value).DefaultIfEmpty(p.Value).First()
+            }).ToArray();
+        }
+
+        public string LocalFile(string name, string text = "scanned")
+        {
+            string folder = Path.Combine(Root, "local");
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, name), text);
+            return Path.Combine(folder, name);
+        }
+
+        public string GetSetting(string name) => name == "Server" ? "demo" : null;
+        public void Log(LogLevel level, string message) { }
+        public void ShowUserError(string message) { UserErrors.Add(message); }
+
+        public void Dispose()
+        {
+            ((IDisposable)Connection).Dispose();
+            Directory.Delete(Root, true);
+        }
+    }
+
+    /// <summary>
+    /// Drives modal dialogs: each step waits for an open form of its type, then acts on it.
+    /// </summary>
+    public static class Ui
+    {
+        public static void Steps(params (Type form, Action<Form> act)[] steps)
+        {
+            Queue<(Type form, Action<Form> act)> pending = new Queue<(Type, Action<Form>)>(steps);
+            HashSet<Form> handled = new HashSet<Form>();
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                if (pending.Count == 0) { timer.Stop(); return; }
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !handled.Contains(f) && pending.Peek().form.IsInstanceOfType(f));
+                if (form == null) return;
+                handled.Add(form);
+                pending.Dequeue().act(form);
+            };
+            timer.Start();
+        }
+
+        public static (Type, Action<Form>) On<T>(Action<T> act) where T : Form => (typeof(T), f => act((T)f));
+
+        public static T Find<T>(this Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
+
+        public static void Click(this Form form, string name) => form.Find<Button>(name).PerformClick();
+    }
+}
