@@ -505,6 +505,7 @@ namespace PriraTor.Plugins.SharePoint
             this.TermSet_TreeView.TabIndex = 2;
             this.TermSet_TreeView.BeforeExpand += new TreeViewCancelEventHandler(this.TermSet_TreeView_BeforeExpand);
             this.TermSet_TreeView.AfterSelect += new TreeViewEventHandler(this.TermSet_TreeView_AfterSelect);
+            this.TermSet_TreeView.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(this.TermSet_TreeView_NodeMouseDoubleClick);
             this.TermSet_TreeView.KeyPress += new KeyPressEventHandler(this.TermSet_TreeView_KeyPress);
             // 
             // SearchFor_TextBox

@@ -39,7 +39,7 @@ namespace SharePoint.LocalSite
         {
             string folder = SiteFolder.PathOf(url);
             bool is_site = SiteFolder.SiteDepth(url) == SiteFolder.Segments(url).Length;
-            string base_url = url.TrimEnd('/') + "/";
+            string base_url = new Uri(url).AbsoluteUri.TrimEnd('/') + "/";
             List<SPNode> nodes = new List<SPNode>();
 
             foreach (string sub_folder in Directory.GetDirectories(folder).Where(Visible).OrderBy(d => d))

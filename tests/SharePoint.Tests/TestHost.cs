@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using PriraTor.Interfaces;
 using PriraTor.Plugins.SharePoint;
 using PriraTor.PluginUtils.Logging;
@@ -67,6 +68,20 @@ namespace SharePoint.Tests
             return Path.Combine(folder, name);
         }
 
+        public static UploadTargetField Field(string name, string value, string type = "Text") =>
+            new UploadTargetField { FieldName = name, Value = value, SelectedType = type };
+
+        public bool Upload(string document, UploadTargetField[] fields, params (string id, string value)[] values)
+        {
+            UserConfigurableParameter[] parameters = Parameters(Connection.UploadHandler.UploadParameters, values);
+            IStatusProvider status = null;
+            return Connection.UploadHandler.UploadDocument(document, "", ref fields, ref parameters, ref status);
+        }
+
+        /// <summary>The record the SharePoint stand-in keeps beside a document of the demo site.</summary>
+        public XElement Record(string relative) =>
+            XDocument.Load(Path.Combine(Path.GetDirectoryName(PathOf(relative)), "." + Path.GetFileName(relative) + ".xml")).Root;
+
         public string GetSetting(string name) => name == "Server" ? "demo" : null;
         public void Log(LogLevel level, string message) { }
         public void ShowUserError(string message) { UserErrors.Add(message); }
@@ -74,6 +89,9 @@ namespace SharePoint.Tests
         public void Dispose()
         {
             ((IDisposable)Connection).Dispose();
+            Exception error = Ui.Error;
+            Ui.Error = null;
+            if (error != null) throw new Exception("A dialog step failed", error);
             Directory.Delete(Root, true);
         }
     }
@@ -83,6 +101,8 @@ namespace SharePoint.Tests
     /// </summary>
     public static class Ui
     {
+        public static Exception Error;
+
         public static void Steps(params (Type form, Action<Form> act)[] steps)
         {
             Queue<(Type form, Action<Form> act)> pending = new Queue<(Type, Action<Form>)>(steps);
@@ -94,7 +114,17 @@ namespace SharePoint.Tests
                 Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !handled.Contains(f) && pending.Peek().form.IsInstanceOfType(f));
                 if (form == null) return;
                 handled.Add(form);
-                pending.Dequeue().act(form);
+                try
+                {
+                    pending.Dequeue().act(form);
+                }
+                catch (Exception ex)
+                {
+                    // A failed step closes the dialogs, so the call returns and the test fails.
+                    Error = ex;
+                    pending.Clear();
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToArray()) open.Close();
+                }
             };
             timer.Start();
         }
@@ -103,6 +133,23 @@ namespace SharePoint.Tests
 
         public static T Find<T>(this Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
-        public static void Click(this Form form, string name) => form.Find<Button>(name).PerformClick();
+        public static void Press(this Form form, string name) => form.Find<Button>(name).PerformClick();
+
+        /// <summary>Selects the item with that text in a list view or list box.</summary>
+        public static void Choose(this Form form, string name, string text)
+        {
+            Control list = form.Controls.Find(name, true).Single();
+            if (list is ListView view)
+                view.Items.Cast<ListViewItem>().Single(i => i.Text == text).Selected = true;
+            else
+                ((ListBox)list).SelectedItems.Add(((ListBox)list).Items.Cast<object>().Single(i => ((ListBox)list).GetItemText(i) == text));
+        }
+
+        /// <summary>Raises a control's event as the user's action would, through its On... method.</summary>
+        public static void Raise(this Control control, string on_method, EventArgs e) =>
+            control.GetType().GetMethod(on_method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { e });
+
+        /// <summary>Closes a message box, or any other form, and counts it.</summary>
+        public static (Type, Action<Form>) Dismiss(List<Form> shown) => (typeof(Form), f => { shown.Add(f); f.Close(); });
     }
 }
