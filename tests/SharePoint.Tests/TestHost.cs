@@ -106,34 +106,42 @@ namespace SharePoint.Tests
         public static void Steps(params (Type form, Action<Form> act)[] steps)
         {
             Queue<(Type form, Action<Form> act)> pending = new Queue<(Type, Action<Form>)>(steps);
-            HashSet<Form> handled = new HashSet<Form>();
-            Timer timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            Form last = null;
+            new System.Threading.Thread(() =>
             {
-                if (pending.Count == 0) { timer.Stop(); return; }
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !handled.Contains(f) && pending.Peek().form.IsInstanceOfType(f));
-                if (form == null) return;
-                handled.Add(form);
-                try
+                while (pending.Count > 0)
                 {
-                    pending.Dequeue().act(form);
+                    System.Threading.Thread.Sleep(100);
+                    // Each step acts on the topmost dialog, once the previous step's dialog is left.
+                    Form form = null;
+                    try { form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible); } catch (InvalidOperationException) { }
+                    if (form == null || form == last || !pending.Peek().form.IsInstanceOfType(form)) continue;
+                    last = form;
+                    Action<Form> act = pending.Dequeue().act;
+                    form.Invoke(new Action(() =>
+                    {
+                        try
+                        {
+                            act(form);
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed step closes the dialogs, so the call returns and the test fails.
+                            Error = ex;
+                            pending.Clear();
+                            foreach (Form open in Application.OpenForms.Cast<Form>().Reverse().ToArray()) open.Close();
+                        }
+                    }));
                 }
-                catch (Exception ex)
-                {
-                    // A failed step closes the dialogs, so the call returns and the test fails.
-                    Error = ex;
-                    pending.Clear();
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToArray()) open.Close();
-                }
-            };
-            timer.Start();
+            }) { IsBackground = true }.Start();
         }
 
         public static (Type, Action<Form>) On<T>(Action<T> act) where T : Form => (typeof(T), f => act((T)f));
 
         public static T Find<T>(this Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
-        public static void Press(this Form form, string name) => form.Find<Button>(name).PerformClick();
+        /// <summary>Clicks a button once the step is over, so a dialog it opens gets steps of its own.</summary>
+        public static void Press(this Form form, string name) => form.BeginInvoke(new Action(form.Find<Button>(name).PerformClick));
 
         /// <summary>Selects the item with that text in a list view or list box.</summary>
         public static void Choose(this Form form, string name, string text)
