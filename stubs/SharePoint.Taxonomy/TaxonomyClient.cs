@@ -16,6 +16,9 @@ namespace SharePoint.Taxonomy
         public string Name { get; set; }
         public Guid TermId { get; set; }
         public Guid TermSetId { get; set; }
+
+        /// <summary>Lists show a term by its name.</summary>
+        public override string ToString() => Name;
     }
 
     public class TaxonomyClient : IDisposable

@@ -218,6 +218,12 @@ namespace SharePoint.Tests
                 string value = "";
                 Assert.Equal(1, Browse(host, "Region", ref value, Field("Folder", "Shared Documents"), Field("ContentType", "Invoice")));
                 Assert.Equal("France|b1000000-0000-4000-8000-000000000002;Germany|b1000000-0000-4000-8000-000000000003", value);
+
+                // A column is only found through a static content type.
+                List<Form> shown = new List<Form>();
+                Ui.Steps(Ui.Dismiss(shown));
+                Assert.Equal((int)ActionCodes.DEFAULT_EDITOR, Browse(host, "Region", ref value, Field("Folder", "Shared Documents")));
+                Assert.Single(shown);
             }
         }
     }
