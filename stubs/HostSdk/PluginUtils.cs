@@ -100,11 +100,9 @@ namespace PriraTor.PluginUtils.Forms
     public class BaseForm : Form
     {
         protected PluginLogger _pluginLogger;
-        protected PluginSettings _pluginSettings;
 
         public BaseForm(PluginSettings settings, PluginLogger logger)
         {
-            _pluginSettings = settings;
             _pluginLogger = logger;
         }
 
