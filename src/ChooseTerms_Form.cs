@@ -225,6 +225,7 @@ namespace PriraTor.Plugins.SharePoint
             {
                 _pluginLogger.LogInfoNormal("User pressed Delete. Removing the selected item");
                 SelectedTerms_ListBox.Items.Remove(SelectedTerms_ListBox.SelectedItem);
+                UpdateOKButton();
             }
         }
 
@@ -277,21 +278,31 @@ namespace PriraTor.Plugins.SharePoint
             Cursor = Cursors.WaitCursor;
 
             // A single child with a null Tag is the unloaded placeholder. Children are fetched
-            // from the server only on the first expand; later expands skip this block.
+            // from the server only on the first expand that succeeds; later expands skip this
+            // block. A server failure is only logged: the node stays collapsed and keeps its
+            // placeholder, so the next expand asks again.
             if (e.Node.Nodes.Count == 1 && e.Node.Nodes[0].Tag == null)
             {
-                e.Node.Nodes.Clear();
-                TermInfo parent_term = (TermInfo)e.Node.Tag;
-
-                _pluginLogger.LogInfoNormal(string.Format("Getting Term {0} children", parent_term.TermId));
-                TermInfo[] terms = _taxononmyClient.GetChildTermsInTerm(_termStoreId, _termSetId, parent_term.TermId);
-
-                if (terms != null)
+                try
                 {
-                    foreach (TermInfo current_term in terms)
+                    TermInfo parent_term = (TermInfo)e.Node.Tag;
+
+                    _pluginLogger.LogInfoNormal(string.Format("Getting Term {0} children", parent_term.TermId));
+                    TermInfo[] terms = _taxononmyClient.GetChildTermsInTerm(_termStoreId, _termSetId, parent_term.TermId);
+                    e.Node.Nodes.Clear();
+
+                    if (terms != null)
                     {
-                        AddTermChild(e.Node, current_term);
+                        foreach (TermInfo current_term in terms)
+                        {
+                            AddTermChild(e.Node, current_term);
+                        }
                     }
+                }
+                catch (Exception Ex)
+                {
+                    _pluginLogger.LogWarnSevere("TermSet_TreeView_BeforeExpand Ex: " + Ex.Message);
+                    e.Cancel = true;
                 }
             }
 

@@ -108,29 +108,33 @@ namespace PriraTor.Plugins.SharePoint
 									kfi_folder = SPHelper.UrlJoin(_connection.SharePointURL,kfi_folder);
 								}
 
-								SPChooseFileDialog fileDialog = new SPChooseFileDialog(_connection, SPChooseFileDialog.FileOrFolder.FOLDER);
-								fileDialog.DisplaySubNodes(kfi_folder);
-								if (fileDialog.ShowDialog() != DialogResult.Cancel)
+								using (SPChooseFileDialog fileDialog = new SPChooseFileDialog(_connection, SPChooseFileDialog.FileOrFolder.FOLDER))
 								{
-									string page_url = fileDialog.ChosenUrl;
-									_connection.Logger.LogInfoDetail(String.Format("IKFI.BrowseField: Folder chosen {0}", page_url));
-									values_out = new string[] { page_url };
-									return_val = 1;
+									fileDialog.DisplaySubNodes(kfi_folder);
+									if (fileDialog.ShowDialog() != DialogResult.Cancel)
+									{
+										string page_url = fileDialog.ChosenUrl;
+										_connection.Logger.LogInfoDetail(String.Format("IKFI.BrowseField: Folder chosen {0}", page_url));
+										values_out = new string[] { page_url };
+										return_val = 1;
+									}
 								}
 								break;
 
 							case BROWSE_SEARCH_OPTION:
-								SPSearchForm searchForm = new SPSearchForm(_connection, true, _lastSearchSettings);
-								if( searchForm.ShowDialog() == DialogResult.Cancel )
-									break;
+								using (SPSearchForm searchForm = new SPSearchForm(_connection, true, _lastSearchSettings))
+								{
+									if( searchForm.ShowDialog() == DialogResult.Cancel )
+										break;
 
-								string searched_url = searchForm.ChosenUrl;
-								_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Folder chosen {searched_url}");
-								// Settings are saved only after a non-cancelled search, so a
-								// cancelled search leaves the previous criteria in place.
-								_lastSearchSettings = searchForm.Settings;
-								values_out = new string[] { searched_url };
-								return_val = 1;
+									string searched_url = searchForm.ChosenUrl;
+									_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Folder chosen {searched_url}");
+									// Settings are saved only after a non-cancelled search, so a
+									// cancelled search leaves the previous criteria in place.
+									_lastSearchSettings = searchForm.Settings;
+									values_out = new string[] { searched_url };
+									return_val = 1;
+								}
 
 								break;
 
@@ -237,58 +241,60 @@ namespace PriraTor.Plugins.SharePoint
 										break;
 								}
 								
-								ChooseFromListDialog dlg = new ChooseFromListDialog(_connection);
-								dlg.AllowMultipleSelections = column.IsMultiValueType;
-								dlg.FieldName = column.DisplayName;
-								dlg.FieldDescription = column.Description;
-								dlg.Items = items.ToArray();
-								// A previously stored packed value wins over the column default,
-								// so reopening the browse shows the current selection.
-								if (hidden_values_out.Length > 0 && !String.IsNullOrEmpty(hidden_values_out[0]))
+								using (ChooseFromListDialog dlg = new ChooseFromListDialog(_connection))
 								{
-									string[] previous_value;
-									string[] previous_display;
-
-									previous_value = new string[] { };
-									previous_display = new string[] { };
-
-									// Only the display half of the unpacked value is used to
-									// preselect items; the dialog matches on display text.
-									if (column.UnpackValue(hidden_values_out[0], ref previous_display, ref previous_value))
+									dlg.AllowMultipleSelections = column.IsMultiValueType;
+									dlg.FieldName = column.DisplayName;
+									dlg.FieldDescription = column.Description;
+									dlg.Items = items.ToArray();
+									// A previously stored packed value wins over the column default,
+									// so reopening the browse shows the current selection.
+									if (hidden_values_out.Length > 0 && !String.IsNullOrEmpty(hidden_values_out[0]))
 									{
-										dlg.SelectedItems = previous_display;
-										_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Setting previously-selected value of {hidden_values_out[0]}");
+										string[] previous_value;
+										string[] previous_display;
+
+										previous_value = new string[] { };
+										previous_display = new string[] { };
+
+										// Only the display half of the unpacked value is used to
+										// preselect items; the dialog matches on display text.
+										if (column.UnpackValue(hidden_values_out[0], ref previous_display, ref previous_value))
+										{
+											dlg.SelectedItems = previous_display;
+											_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Setting previously-selected value of {hidden_values_out[0]}");
+										}
+										else
+										{
+											_connection.Logger.LogWarnSevere($"IKFI.BrowseField: Failed to unpack Sharepoint field value '{hidden_values_out[0]}'");
+										}
 									}
-									else
+									else if (column.DefaultValue != "")
 									{
-										_connection.Logger.LogWarnSevere($"IKFI.BrowseField: Failed to unpack Sharepoint field value '{hidden_values_out[0]}'");
-									}
-								}
-								else if (column.DefaultValue != "")
-								{
-									dlg.SelectedItem = column.DefaultValue;
-									_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Setting column default value of {column.DefaultValue}");
-								}
-
-								if (dlg.ShowDialog() != DialogResult.Cancel)
-								{
-									List<string> hidden_values_chosen = new List<string>();
-									foreach (int index in dlg.SelectedIndices)
-									{
-										// Hidden values are looked up by index, so duplicate
-										// display texts still map to the right stored value.
-										hidden_values_chosen.Add(hidden_values[index]);
+										dlg.SelectedItem = column.DefaultValue;
+										_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Setting column default value of {column.DefaultValue}");
 									}
 
-									// input_filename and value are reused here to hold the packed
-									// display text and the packed stored value.
-									input_filename = column.PackDisplayValue(dlg.SelectedItems);
-									value = column.PackValue(dlg.SelectedItems, hidden_values_chosen.ToArray());
-									_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Lookup value chosen {input_filename} : {value}");
-									values_out = new string[] { input_filename };
-									hidden_values_out = new string[] { value };
+									if (dlg.ShowDialog() != DialogResult.Cancel)
+									{
+										List<string> hidden_values_chosen = new List<string>();
+										foreach (int index in dlg.SelectedIndices)
+										{
+											// Hidden values are looked up by index, so duplicate
+											// display texts still map to the right stored value.
+											hidden_values_chosen.Add(hidden_values[index]);
+										}
 
-									return_val = 1;
+										// input_filename and value are reused here to hold the packed
+										// display text and the packed stored value.
+										input_filename = column.PackDisplayValue(dlg.SelectedItems);
+										value = column.PackValue(dlg.SelectedItems, hidden_values_chosen.ToArray());
+										_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Lookup value chosen {input_filename} : {value}");
+										values_out = new string[] { input_filename };
+										hidden_values_out = new string[] { value };
+
+										return_val = 1;
+									}
 								}
 
 								break;
@@ -302,12 +308,15 @@ namespace PriraTor.Plugins.SharePoint
 								string display_out = "";
 								string value_out = "";
 
-								// The shared output arrays are replaced even when the dialog is
-								// cancelled, so a cancel clears the field to empty strings.
+								// The shared output arrays are replaced only when a value was chosen,
+								// so a cancel leaves the field as it was.
 								return_val = BrowsePeopleAndGroups(true, false, group_url, ref display_out, ref value_out);
 
-								values_out = new string[] { display_out };
-								hidden_values_out = new string[] { value_out };
+								if (return_val == 1)
+								{
+									values_out = new string[] { display_out };
+									hidden_values_out = new string[] { value_out };
+								}
 								break;
 
 							case BROWSE_PERSON_OR_GROUP_OPTION:
@@ -316,8 +325,11 @@ namespace PriraTor.Plugins.SharePoint
 								
 								return_val = BrowsePeopleAndGroups(true, true, "", ref new_display_out, ref new_value_out);
 
-								values_out = new string[] { new_display_out };
-								hidden_values_out = new string[] { new_value_out };
+								if (return_val == 1)
+								{
+									values_out = new string[] { new_display_out };
+									hidden_values_out = new string[] { new_value_out };
+								}
 
 								break;
 
@@ -472,38 +484,43 @@ namespace PriraTor.Plugins.SharePoint
 							dlg = new SPBrowseColumnsDialog(_connection, _connection.SharePointURL, "", Guid.Empty, "", "", "");
 						}
 
-						if (dlg.ShowDialog() != DialogResult.Cancel)
+						using (dlg)
 						{
-							parser = new ColumnSettingParser ();
-							if (parser.Encode(dlg.FolderRootURL, dlg.SelectedFolder, dlg.SelectedColumnID, dlg.SelectedColumnName, dlg.SelectedContentTypeID, dlg.SelectedContentTypeName))
+							if (dlg.ShowDialog() != DialogResult.Cancel)
 							{
-								_connection.Logger.LogInfoDetail ("IKFI.EditCustomParameter: Column chosen " + dlg.SelectedColumnName);
-								value_out = parser.ColumnSetting;
-								return_val = 1;
-							} else
-							{
-								_connection.Logger.LogWarnSevere("IKFI.EditCustomParameter: Error encoding lookup column value");
-								_connection.Logger.LogUserErrorMessage("Error: Could not save lookup column value.");
-								return_val = -1;
+								parser = new ColumnSettingParser ();
+								if (parser.Encode(dlg.FolderRootURL, dlg.SelectedFolder, dlg.SelectedColumnID, dlg.SelectedColumnName, dlg.SelectedContentTypeID, dlg.SelectedContentTypeName))
+								{
+									_connection.Logger.LogInfoDetail ("IKFI.EditCustomParameter: Column chosen " + dlg.SelectedColumnName);
+									value_out = parser.ColumnSetting;
+									return_val = 1;
+								} else
+								{
+									_connection.Logger.LogWarnSevere("IKFI.EditCustomParameter: Error encoding lookup column value");
+									_connection.Logger.LogUserErrorMessage("Error: Could not save lookup column value.");
+									return_val = -1;
+								}
 							}
-						}
-						else
-						{
-							_connection.Logger.LogInfoDetail ("IKFI.EditCustomParameter: User cancelled browse dialog");
+							else
+							{
+								_connection.Logger.LogInfoDetail ("IKFI.EditCustomParameter: User cancelled browse dialog");
+							}
 						}
 
 						break;
 
 					case PARAM_ID_ROOT_FOLDER:
-						SPChooseFileDialog fileDialog = new SPChooseFileDialog(_connection, SPChooseFileDialog.FileOrFolder.FOLDER);
-						fileDialog.DisplaySubNodes(_connection.SharePointURL);
-						if (fileDialog.ShowDialog() == DialogResult.Cancel)
-							break;
+						using (SPChooseFileDialog fileDialog = new SPChooseFileDialog(_connection, SPChooseFileDialog.FileOrFolder.FOLDER))
+						{
+							fileDialog.DisplaySubNodes(_connection.SharePointURL);
+							if (fileDialog.ShowDialog() == DialogResult.Cancel)
+								break;
 
-						string page_url = fileDialog.ChosenUrl;
-						_connection.Logger.LogInfoDetail(String.Format("IKFI.BrowseField: Folder chosen {0}", page_url));
-						value_out = page_url;
-						return_val = 1;
+							string page_url = fileDialog.ChosenUrl;
+							_connection.Logger.LogInfoDetail(String.Format("IKFI.BrowseField: Folder chosen {0}", page_url));
+							value_out = page_url;
+							return_val = 1;
+						}
 
 						break;
 

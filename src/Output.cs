@@ -157,37 +157,38 @@ namespace PriraTor.Plugins.SharePoint
 
 			if (show_dialog)
 			{
-				SPOutputProfileDialog folder_dlg = new SPOutputProfileDialog(_connection, title, folder, _reuse_folder, previous_document_reference);
-
-				switch (folder_dlg.ShowDialog())
+				using (SPOutputProfileDialog folder_dlg = new SPOutputProfileDialog(_connection, title, folder, _reuse_folder, previous_document_reference))
 				{
-					case DialogResult.OK:
-						if (folder_dlg.DocumentMode)
-						{
-							mode = OutputMode.DOCUMENT;
-							folder = folder_dlg.Folder;
-							_reuse_folder = folder_dlg.ReuseFolder;
-							// Clearing the latch here makes the next document go back to the
-							// configured parameter.
-							_reused_folder = _reuse_folder ? folder : "";
-							title = folder_dlg.Title;
-						}
-						else
-						{
-							mode = OutputMode.VERSION;
-							documentURL = folder_dlg.DocumentURL;
-							comments = folder_dlg.Comments;
-						}
-						break;
+					switch (folder_dlg.ShowDialog())
+					{
+						case DialogResult.OK:
+							if (folder_dlg.DocumentMode)
+							{
+								mode = OutputMode.DOCUMENT;
+								folder = folder_dlg.Folder;
+								_reuse_folder = folder_dlg.ReuseFolder;
+								// Clearing the latch here makes the next document go back to the
+								// configured parameter.
+								_reused_folder = _reuse_folder ? folder : "";
+								title = folder_dlg.Title;
+							}
+							else
+							{
+								mode = OutputMode.VERSION;
+								documentURL = folder_dlg.DocumentURL;
+								comments = folder_dlg.Comments;
+							}
+							break;
 
-					case DialogResult.Cancel:
-						_connection.Logger.LogInfoNormal("User cancelled document profile dialog, cancelling document output.");
-						return 0;
+						case DialogResult.Cancel:
+							_connection.Logger.LogInfoNormal("User cancelled document profile dialog, cancelling document output.");
+							return 0;
 
-					default:
-						_connection.Logger.LogWarnSevere("Unexpected result from document profile dialog, cancelling document output.");
-						_connection.Logger.LogUserErrorMessage("Document output could not be completed because of an unexpected error in the Document Details form.");
-						return -1;
+						default:
+							_connection.Logger.LogWarnSevere("Unexpected result from document profile dialog, cancelling document output.");
+							_connection.Logger.LogUserErrorMessage("Document output could not be completed because of an unexpected error in the Document Details form.");
+							return -1;
+					}
 				}
 			}
 
@@ -200,10 +201,9 @@ namespace PriraTor.Plugins.SharePoint
 			}
 			else
 			{
-				// The substring keeps the leading "/". RenameFile then rejects the name as having
-				// an illegal character and leaves the file name unchanged. For example,
-				// ".../lib/a.pdf" gives "/a.pdf".
-				title = documentURL.Substring(documentURL.LastIndexOf("/")); //need this for the RenameFile method
+				// The substring starts after the last "/", so the file is renamed to the document's
+				// name. For example, ".../lib/a.pdf" gives "a.pdf".
+				title = documentURL.Substring(documentURL.LastIndexOf("/") + 1); //need this for the RenameFile method
 
 				document_path = RenameFile(document_path, title);
 				upload_result = UploadDocumentVersion(document_path, comments, documentURL);

@@ -128,42 +128,46 @@ namespace PriraTor.Plugins.SharePoint
         // Static convenience methods to select a Document or Folder
         public static String PopFolderDialog(Connection connection, String folder)
         {
-            SPChooseFileDialog dialog = new SPChooseFileDialog(connection, FileOrFolder.FOLDER);
-            // A null or empty start folder opens the site root.
-            if (String.IsNullOrEmpty(folder))
+            using (SPChooseFileDialog dialog = new SPChooseFileDialog(connection, FileOrFolder.FOLDER))
             {
-                folder = connection.SharePointURL;
+                // A null or empty start folder opens the site root.
+                if (String.IsNullOrEmpty(folder))
+                {
+                    folder = connection.SharePointURL;
+                }
+                dialog.DisplaySubNodes(folder);
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    // The decoded address is returned, or an empty string if the dialog is not
+                    // accepted.
+                    return (HttpUtility.UrlDecode(dialog.ChosenUrl));
+                }
+                return ("");
             }
-            dialog.DisplaySubNodes(folder);
-            if (dialog.ShowDialog() == DialogResult.OK)
-            {
-                // The decoded address is returned, or an empty string if the dialog is not
-                // accepted.
-                return (HttpUtility.UrlDecode(dialog.ChosenUrl));
-            }
-            return ("");
         }
 
         public static String PopFileDialog(Connection connection, String folder)
         {
-            SPChooseFileDialog dialog = new SPChooseFileDialog(connection, FileOrFolder.FILE);
-            // An http or https address, matched in any letter case, is opened as given; anything
-            // else is taken as relative to the site address.
-            if (Regex.IsMatch(folder.ToLower(), @"^https?://"))
+            using (SPChooseFileDialog dialog = new SPChooseFileDialog(connection, FileOrFolder.FILE))
             {
-                dialog.DisplaySubNodes(folder);
-            }
-            else
-            {
-                dialog.DisplaySubNodes(SPHelper.UrlJoin(connection.SharePointURL, folder));
-            }
+                // An http or https address, matched in any letter case, is opened as given; anything
+                // else is taken as relative to the site address.
+                if (Regex.IsMatch(folder.ToLower(), @"^https?://"))
+                {
+                    dialog.DisplaySubNodes(folder);
+                }
+                else
+                {
+                    dialog.DisplaySubNodes(SPHelper.UrlJoin(connection.SharePointURL, folder));
+                }
 
-            // Every result other than Cancel returns the decoded ChosenUrl.
-            if (dialog.ShowDialog() != DialogResult.Cancel)
-            {
-                return (HttpUtility.UrlDecode(dialog.ChosenUrl));
+                // Every result other than Cancel returns the decoded ChosenUrl.
+                if (dialog.ShowDialog() != DialogResult.Cancel)
+                {
+                    return (HttpUtility.UrlDecode(dialog.ChosenUrl));
+                }
+                return ("");
             }
-            return ("");
         }
 
 
@@ -177,23 +181,25 @@ namespace PriraTor.Plugins.SharePoint
             newSearchCriteria.RowLimit      = 200;
             newSearchCriteria.SearchText    = "";
 
-            SPSearchForm search_form = new SPSearchForm(_connection, false, newSearchCriteria);
-            if (search_form.ShowDialog() == DialogResult.OK)
+            using (SPSearchForm search_form = new SPSearchForm(_connection, false, newSearchCriteria))
             {
-                string labelUrl = search_form.ChosenUrl.TrimEnd(new Char[] { '/' });
-                string labelName = labelUrl.Substring(labelUrl.LastIndexOfAny(new Char[] { '/' }) + 1);
-                string parentFolderUrl = labelUrl.Substring(0, labelUrl.LastIndexOfAny(new Char[] { '/' }));
-
-                // The parent is reloaded only when it differs from the current folder; the found
-                // folder is then picked by name from that listing.
-                if (!SPHelper.IsUrlEqual(parentFolderUrl, SPNavigator.CurrentFolderUrl))
+                if (search_form.ShowDialog() == DialogResult.OK)
                 {
-                    _pluginLogger.LogInfoNormal("Parent folder has changed. Loading contents into ListView");
-                    SPNavigator.NavigateTo(parentFolderUrl);
-                }
+                    string labelUrl = search_form.ChosenUrl.TrimEnd(new Char[] { '/' });
+                    string labelName = labelUrl.Substring(labelUrl.LastIndexOfAny(new Char[] { '/' }) + 1);
+                    string parentFolderUrl = labelUrl.Substring(0, labelUrl.LastIndexOfAny(new Char[] { '/' }));
 
-                _pluginLogger.LogInfoNormal("Searching for child node with name: " + labelName);
-                SPNavigator.SelectFolderByName(labelName);
+                    // The parent is reloaded only when it differs from the current folder; the found
+                    // folder is then picked by name from that listing.
+                    if (!SPHelper.IsUrlEqual(parentFolderUrl, SPNavigator.CurrentFolderUrl))
+                    {
+                        _pluginLogger.LogInfoNormal("Parent folder has changed. Loading contents into ListView");
+                        SPNavigator.NavigateTo(parentFolderUrl);
+                    }
+
+                    _pluginLogger.LogInfoNormal("Searching for child node with name: " + labelName);
+                    SPNavigator.SelectFolderByName(labelName);
+                }
             }
         }
 

@@ -87,7 +87,7 @@ namespace PriraTor.Plugins.SharePoint
 
 				// Populate the listview with the sub-nodes
 				_logger.LogInfoDetail($"DisplaySPFolder: displaying {_currentFolderUrl}");
-				var sub_nodes = _connection.GetSubNodes(_currentFolderUrl, true, true);
+				var sub_nodes = _connection.GetSubNodes(_currentFolderUrl, true, _showDocuments);
 
 				// Iterate through sub-nodes
 				for (var i = 0; i < sub_nodes.Length; i++)

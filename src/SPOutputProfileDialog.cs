@@ -99,10 +99,10 @@ namespace PriraTor.Plugins.SharePoint
 
         private void SetOKButtonState()
         {
-            // The title is never required here. Version mode needs both a document URL and
-            // comments.
+            // The title is never required here. Document mode needs a folder, which the red
+            // placeholder is not. Version mode needs both a document URL and comments.
             OK_Button.Enabled =
-                (DocumentMode && Folder_Box.Text != "")
+                (DocumentMode && Folder != "")
                 ||
                 (VersionMode && DocumentURL_Box.Text != "" && Comments_Box.Text != "")
                 ;

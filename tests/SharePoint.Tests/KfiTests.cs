@@ -34,8 +34,16 @@ namespace SharePoint.Tests
         {
             using (TestHost host = new TestHost())
             {
-                Ui.Steps(Ui.On<Form>(f => { f.Choose("SP_ListView", "Invoices"); f.Press("OK_Button"); }));
+                // Documents are not listed when a folder is chosen.
+                System.IO.File.WriteAllText(host.PathOf("Shared Documents/scan.pdf"), "scanned");
+                string[] listed = null;
+                Ui.Steps(Ui.On<Form>(f =>
+                {
+                    listed = f.Find<ListView>("SP_ListView").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    f.Choose("SP_ListView", "Invoices"); f.Press("OK_Button");
+                }));
                 Assert.Equal(1, Browse(host, out string[] values, ("browse", "Folder"), ("RootFolder", "Shared Documents")));
+                Assert.Equal(new[] { "Invoices" }, listed);
                 Assert.Equal(new[] { "http://demo/Shared%20Documents/Invoices" }, values);
 
                 List<string> opened = new List<string>();
@@ -151,11 +159,11 @@ namespace SharePoint.Tests
                 Assert.Equal(new[] { "Alice Archer,Carol Clark" }, values);
                 Assert.Equal(new[] { "7;#Alice Archer;#9;#Carol Clark;#" }, hidden);
 
-                // A cancelled browse clears the field.
+                // A cancelled browse leaves the field as it was.
                 Ui.Steps(Ui.On<Form>(f => { offered = f.Find<ListBox>("Items_Box").Items.Cast<string>().ToArray(); f.Press("Cancel_Button"); }));
                 Assert.Equal(0, Browse(host, out values, ref hidden, ("browse", "Person or Group")));
                 Assert.Equal(5, offered.Length);
-                Assert.Equal(new[] { "" }, hidden);
+                Assert.Equal(new[] { "7;#Alice Archer;#9;#Carol Clark;#" }, hidden);
             }
         }
 

@@ -203,9 +203,17 @@ namespace SharePoint.Tests
         {
             using (TestHost host = new TestHost())
             {
+                // The term store fails to give the children of Americas: the node stays closed and
+                // keeps its unloaded child, so a later expand asks again.
+                File.WriteAllText(host.PathOf("site.xml"), File.ReadAllText(host.PathOf("site.xml")).Replace("b1000000-0000-4000-8000-000000000005", "unreadable"));
                 Ui.Steps(Ui.On<Form>(f =>
                 {
                     TreeView tree = f.Find<TreeView>("TermSet_TreeView");
+                    TreeNode americas = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Americas");
+                    americas.Expand();
+                    Assert.False(americas.IsExpanded);
+                    Assert.Null(americas.Nodes.Cast<TreeNode>().Single().Tag);
+                    Assert.Equal(Cursors.Default, f.Cursor);
                     TreeNode europe = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Europe");
                     europe.Expand();
                     tree.Raise("OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(europe.Nodes[0], MouseButtons.Left, 2, 0, 0));
