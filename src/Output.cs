@@ -263,8 +263,6 @@ namespace PriraTor.Plugins.SharePoint
 		{
 			bool upload_result = false;
 
-			DocumentPropertyCollection metadata = new DocumentPropertyCollection();
-
 			string file_url = "";
 
 			// An absolute http or https folder URL is used as it stands; any other value is

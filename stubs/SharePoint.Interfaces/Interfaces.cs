@@ -99,9 +99,6 @@ namespace SharePoint.Interfaces
 
     public enum DocumentUploadMethods { NEW, OVERWRITE }
 
-    /// <summary>Properties of a document to output.</summary>
-    public class DocumentPropertyCollection : Dictionary<string, string> { }
-
     public class SPWorkflowTemplate
     {
         public SPWorkflowTemplate(string name) { Name = name; }
