@@ -13,7 +13,7 @@ namespace PriraTor.Plugins.SharePoint
         private Guid _termStoreId;
         private Guid _termSetId;
         private bool _allowMultiSelect;
-        private TaxonomyClient _taxononmyClient;
+        private TaxonomyClient _taxonomyClient;
 
         #endregion Private Member Variables
 
@@ -26,11 +26,11 @@ namespace PriraTor.Plugins.SharePoint
 
         public void Initialise(TaxonomyClient taxonomy_client)
         {
-            _taxononmyClient = taxonomy_client;
+            _taxonomyClient = taxonomy_client;
         }
 
         /// <summary>
-        /// Initialise must be called first, because the tree is filled through _taxononmyClient
+        /// Initialise must be called first, because the tree is filled through _taxonomyClient
         /// once the form is shown. selected_terms is read only in multi-select mode. It is
         /// overwritten only when the dialog ends with OK, so Cancel leaves the caller's array
         /// unchanged.
@@ -159,7 +159,7 @@ namespace PriraTor.Plugins.SharePoint
                 TermSet_TreeView.Nodes.Clear();
 
                 _pluginLogger.LogInfoNormal(string.Format("Getting top level terms for term set: {0}", _termSetId));
-                TermInfo[] term_array = _taxononmyClient.GetChildTermsInTermSet(_termStoreId, _termSetId);
+                TermInfo[] term_array = _taxonomyClient.GetChildTermsInTermSet(_termStoreId, _termSetId);
                 FillTreeViewWithTerms(term_array);
             }
             catch (Exception Ex)
@@ -179,7 +179,7 @@ namespace PriraTor.Plugins.SharePoint
                 TermSet_TreeView.Nodes.Clear();
 
                 _pluginLogger.LogInfoNormal(string.Format("Searching for terms with label that starts with: {0}", SearchFor_TextBox.Text));
-                TermInfo[] term_array = _taxononmyClient.SearchForTermsByLabel(_termStoreId, _termSetId, SearchFor_TextBox.Text);
+                TermInfo[] term_array = _taxonomyClient.SearchForTermsByLabel(_termStoreId, _termSetId, SearchFor_TextBox.Text);
                 FillTreeViewWithTerms(term_array);
             }
             catch (Exception Ex)
@@ -288,7 +288,7 @@ namespace PriraTor.Plugins.SharePoint
                     TermInfo parent_term = (TermInfo)e.Node.Tag;
 
                     _pluginLogger.LogInfoNormal(string.Format("Getting Term {0} children", parent_term.TermId));
-                    TermInfo[] terms = _taxononmyClient.GetChildTermsInTerm(_termStoreId, _termSetId, parent_term.TermId);
+                    TermInfo[] terms = _taxonomyClient.GetChildTermsInTerm(_termStoreId, _termSetId, parent_term.TermId);
                     e.Node.Nodes.Clear();
 
                     if (terms != null)
@@ -309,7 +309,7 @@ namespace PriraTor.Plugins.SharePoint
             Cursor = Cursors.Default;
         }
 
-        private void SearchFor_ComboBox_KeyPress(object sender, KeyPressEventArgs e)
+        private void SearchFor_TextBox_KeyPress(object sender, KeyPressEventArgs e)
         {
             if (e.KeyChar == '\r')
             {
@@ -526,7 +526,7 @@ namespace PriraTor.Plugins.SharePoint
             this.SearchFor_TextBox.Name = "SearchFor_TextBox";
             this.SearchFor_TextBox.Size = new Size(351, 23);
             this.SearchFor_TextBox.TabIndex = 1;
-            this.SearchFor_TextBox.KeyPress += new KeyPressEventHandler(this.SearchFor_ComboBox_KeyPress);
+            this.SearchFor_TextBox.KeyPress += new KeyPressEventHandler(this.SearchFor_TextBox_KeyPress);
             // 
             // SearchFor_Label
             // 
