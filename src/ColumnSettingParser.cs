@@ -58,7 +58,7 @@ namespace PriraTor.Plugins.SharePoint
 		/// </summary>
 		public bool Decode(string column_setting)
 		{
-			var b = false;
+			var decoded = false;
 
 			_column_setting = column_setting;
 
@@ -79,7 +79,7 @@ namespace PriraTor.Plugins.SharePoint
 
 						_content_type_name = "";
 						_content_type_id = "";
-						b = true;
+						decoded = true;
 						break;
 
 					case 6:
@@ -90,7 +90,7 @@ namespace PriraTor.Plugins.SharePoint
 
 						_content_type_name = parts[4];
 						_content_type_id = parts[5];
-						b = true;
+						decoded = true;
 						break;
 				}
 			}
@@ -104,12 +104,12 @@ namespace PriraTor.Plugins.SharePoint
 				throw ex;
 			}
 
-			return b;
+			return decoded;
 		}
 
 		public bool Encode(string folder_root_url, string folder_url, Guid column_id, string column_name, string content_type_id, string content_type_name)
 		{
-			var b = false;
+			var encoded = false;
 
 			_folder_root_url = folder_root_url;
 			_folder_url = folder_url;
@@ -125,15 +125,15 @@ namespace PriraTor.Plugins.SharePoint
 				// Folder URL comes before root URL here, opposite to the parameter order. Values
 				// containing ":::" would change the part count on Decode.
 				_column_setting = $"{folder_url}:::{folder_root_url}:::{column_name}:::{column_id}";
-				b = true;
+				encoded = true;
 			}
 			else
 			{
 				_column_setting = $"{folder_url}:::{folder_root_url}:::{column_name}:::{column_id}:::{content_type_name}:::{content_type_id}";
-				b = true;
+				encoded = true;
 			}
 
-			return b;
+			return encoded;
 		}
 	}
 }

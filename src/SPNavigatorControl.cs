@@ -15,7 +15,7 @@ namespace PriraTor.Plugins.SharePoint
 	{
 		private PluginLogger _logger;
 		private string _currentFolderUrl;
-		private ISharePointProxy _connection;
+		private ISharePointProxy _sharepoint;
 		private bool _showDocuments;
 
 		private IContainer components;
@@ -50,9 +50,9 @@ namespace PriraTor.Plugins.SharePoint
 			}
 		}
 
-		internal void Initialise(ISharePointProxy connection, PluginLogger logger, bool show_documents)
+		internal void Initialise(ISharePointProxy sharepoint, PluginLogger logger, bool show_documents)
 		{
-			_connection = connection;
+			_sharepoint = sharepoint;
 			_logger = logger;
 			_showDocuments = show_documents;
 		}
@@ -87,7 +87,7 @@ namespace PriraTor.Plugins.SharePoint
 
 				// Populate the listview with the sub-nodes
 				_logger.LogInfoDetail($"DisplaySPFolder: displaying {_currentFolderUrl}");
-				var sub_nodes = _connection.GetSubNodes(_currentFolderUrl, true, _showDocuments);
+				var sub_nodes = _sharepoint.GetSubNodes(_currentFolderUrl, true, _showDocuments);
 
 				// Iterate through sub-nodes
 				for (var i = 0; i < sub_nodes.Length; i++)
@@ -141,7 +141,7 @@ namespace PriraTor.Plugins.SharePoint
 
 		internal bool SelectFolderByName(string folder_name)
 		{
-			var b = true;
+			var ok = true;
 			try
 			{
 				SP_ListView.SelectedItems.Clear();
@@ -159,9 +159,9 @@ namespace PriraTor.Plugins.SharePoint
 			catch (Exception ex)
 			{
 				_logger.LogWarnNormal("SelectFolderByName Ex: " + ex.Message);
-				b = false;
+				ok = false;
 			}
-			return b;
+			return ok;
 		}
 
 		internal string GetSelectedNodeUrl()
