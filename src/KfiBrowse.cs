@@ -77,20 +77,19 @@ namespace PriraTor.Plugins.SharePoint
 				_connection.Logger.LogInfoDetail("IKFI.BrowseField: Connected");
 				try
 				{
-					UserConfigurableParameter browse_param = new UserConfigurableParameter();
+					UserConfigurableParameter browse_param;
 					if (SPHelper.FindParamByName(kfi_parameters, PARAM_ID_BROWSE, out browse_param))
 					{
 						string value = browse_param.Value;
 						string kfi_folder = "";
 
 						string input_folder = "";
-						string input_filename = "";
-						string selected_url = "";
+						string column_setting = "";
 
 						switch (value)
 						{
 							case BROWSE_FOLDER_OPTION:
-								UserConfigurableParameter root_param = new UserConfigurableParameter();
+								UserConfigurableParameter root_param;
 								// The return value is ignored, so if the parameter is missing
 								// root_param.Value is read from whatever the out call produced.
 								SPHelper.FindParamByName(kfi_parameters, PARAM_ID_ROOT_FOLDER, out root_param);
@@ -142,17 +141,16 @@ namespace PriraTor.Plugins.SharePoint
 								UserConfigurableParameter param;
 
 								if (SPHelper.FindParamByName(kfi_parameters, PARAM_ID_LOOKUP, out param))
-									input_filename = param.Value;
+									column_setting = param.Value;
 								else
-									input_filename = "";
+									column_setting = "";
 	
 								input_folder = "";
-								selected_url = "";
 								
 								// The lookup parameter holds the encoded column setting written by
 								// EditCustomParameter. An empty value means the field editor never
 								// picked a column.
-								if (input_filename == "")
+								if (column_setting == "")
 								{
 									_connection.Logger.LogWarnNormal("IKFI.BrowseField: Lookup column data has not been set yet, cancelling browse.");
 									_connection.Logger.LogUserErrorMessage("Error: No lookup column defined. Please choose a lookup column in the SharePoint tab of the KFI field editor dialog.");
@@ -160,9 +158,9 @@ namespace PriraTor.Plugins.SharePoint
 								}
 
 								ColumnSettingParser parser = new ColumnSettingParser();
-								if (!parser.Decode(input_filename))
+								if (!parser.Decode(column_setting))
 								{
-									_connection.Logger.LogWarnNormal("IKFI.BrowseField: Lookup column parse error, cancelling browse. " + input_filename);
+									_connection.Logger.LogWarnNormal("IKFI.BrowseField: Lookup column parse error, cancelling browse. " + column_setting);
 									_connection.Logger.LogUserErrorMessage("Error reading the saved lookup column details.\r\nCannot identify which column to browse.");
 									return -1;
 								}
@@ -230,8 +228,7 @@ namespace PriraTor.Plugins.SharePoint
 											// code straight away. This writes into element 0 of
 											// the caller's arrays, which therefore must have at
 											// least one element.
-											var dialogCode = Dialog_Code.BrowseTaxonomyColumn(_connection, column, input_folder, ref values_out[0], ref hidden_values_out[0]);
-											return dialogCode;
+											return Dialog_Code.BrowseTaxonomyColumn(_connection, column, input_folder, ref values_out[0], ref hidden_values_out[0]);
 										}
 
 									default:
@@ -285,12 +282,12 @@ namespace PriraTor.Plugins.SharePoint
 											hidden_values_chosen.Add(hidden_values[index]);
 										}
 
-										// input_filename and value are reused here to hold the packed
+										// column_setting and value are reused here to hold the packed
 										// display text and the packed stored value.
-										input_filename = column.PackDisplayValue(dlg.SelectedItems);
+										column_setting = column.PackDisplayValue(dlg.SelectedItems);
 										value = column.PackValue(dlg.SelectedItems, hidden_values_chosen.ToArray());
-										_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Lookup value chosen {input_filename} : {value}");
-										values_out = new string[] { input_filename };
+										_connection.Logger.LogInfoDetail($"IKFI.BrowseField: Lookup value chosen {column_setting} : {value}");
+										values_out = new string[] { column_setting };
 										hidden_values_out = new string[] { value };
 
 										return_val = 1;
@@ -384,8 +381,7 @@ namespace PriraTor.Plugins.SharePoint
 						dlg.FieldName = "Choose one or more items in list";
 						dlg.Items = items.ToArray ();
 
-						// A non-short-circuit & on two bools gives the same result as && here.
-						if (include_users & include_groups)
+						if (include_users && include_groups)
 						{
 							dlg.FieldDescription = "SharePoint Person And Group Lookup";
 						}
@@ -539,7 +535,7 @@ namespace PriraTor.Plugins.SharePoint
 
 		public int FieldReturnsHiddenData(ref UserConfigurableParameter[] field_parameters)
 		{
-			UserConfigurableParameter browse_param = new UserConfigurableParameter();
+			UserConfigurableParameter browse_param;
 			int retval = 0;
 
 			if (SPHelper.FindParamByName(field_parameters, PARAM_ID_BROWSE, out browse_param))

@@ -120,7 +120,7 @@ namespace PriraTor.Plugins.SharePoint
 			}
 			else
 			{
-				UserConfigurableParameter folder_param = new UserConfigurableParameter();
+				UserConfigurableParameter folder_param;
 				SPHelper.FindParamByName(output_parameters, FOLDER_PARAM, out folder_param);
 				folder = folder_param.Value;
 
