@@ -62,11 +62,7 @@ namespace PriraTor.Plugins.SharePoint
 
             #region Define configuration parameters
 
-            // This first instance is never used. Each CreateParameter call below replaces it
-            // before it is added.
-            UserConfigurableParameter p = new UserConfigurableParameter();
-
-            p = _helper.CreateParameter(SITE_PARAM, "SharePoint Site URL", ParameterType.STRING, "",
+            UserConfigurableParameter p = _helper.CreateParameter(SITE_PARAM, "SharePoint Site URL", ParameterType.STRING, "",
                 "The URL (or server name) of the SharePoint site to connect to", false);
             _helper.AddParameter(ref _connectionParameters, ref p);
 
@@ -240,8 +236,7 @@ namespace PriraTor.Plugins.SharePoint
                     // Add scheme prefix 
                     if (SPHelper.IsValidHostName(_connectionOptions.Host))
                     {
-                        string hostname = _connectionOptions.Host;
-                        _connectionOptions.Host = string.Format("http://{0}/", hostname);
+                        _connectionOptions.Host = string.Format("http://{0}/", _connectionOptions.Host);
                     }
 
                     // The Uri constructor throws on text that is not an absolute URI. That case

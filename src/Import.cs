@@ -18,12 +18,12 @@ namespace PriraTor.Plugins.SharePoint
         {
             _connection = connection;
 
-            Helper h = new Helper();
+            Helper helper = new Helper();
 
             // Registered under IMPORT_FOLDER_PARAM, the same name that EditCustomParameter and
             // ImportDocument look up.
             var param =
-                h.CreateParameter(
+                helper.CreateParameter(
                     IMPORT_FOLDER_PARAM,
                     "Source Folder URL",
                     ParameterType.paramTypePath,
@@ -31,7 +31,7 @@ namespace PriraTor.Plugins.SharePoint
                     "URL of the source SharePoint folder - leave blank to be prompted",
                     true
                     );
-            h.AddParameter(ref _import_params, ref param);
+            helper.AddParameter(ref _import_params, ref param);
 
             _connection.Logger.LogInfoDetail("SPImport initialized");
         }

@@ -262,19 +262,19 @@ namespace PriraTor.Plugins.SharePoint
             }
 
             // Browse the column
-            string selected_institution_path = "";
+            string selected_user_value = "";
 
-            string selected_term_path = "";
+            string selected_hidden_value = "";
 
-            // The institution path is discarded. Only the selected term path becomes the field
+            // The user value is discarded. Only the selected hidden value becomes the field
             // value.
             switch (column.SharePointType)
             {
                 case "TaxonomyFieldType":
                 case "TaxonomyFieldTypeMulti":
-                    if (Dialog_Code.BrowseTaxonomyColumn(_connection, column, folder, ref selected_institution_path, ref selected_term_path) == (int)ActionCodes.SUCCESS)
+                    if (Dialog_Code.BrowseTaxonomyColumn(_connection, column, folder, ref selected_user_value, ref selected_hidden_value) == (int)ActionCodes.SUCCESS)
                     {
-                        field_value = selected_term_path;
+                        field_value = selected_hidden_value;
                         return (int)ActionCodes.SUCCESS;
                     }
 
@@ -403,12 +403,10 @@ namespace PriraTor.Plugins.SharePoint
                                 continue;
 
                             default:
-                                const string acl_field_name_prefix = FIELD_NAME_DOCUMENT_ACL;
-
                                 // Case-sensitive prefix test, so "Document ACL" and any name
                                 // starting with it, such as "Document ACL 2", all contribute
                                 // permissions.
-                                if (field.FieldName.StartsWith(acl_field_name_prefix))
+                                if (field.FieldName.StartsWith(FIELD_NAME_DOCUMENT_ACL))
                                 {
                                     _connection.Logger.LogInfoNormal(string.Format("Extracting permission items from field: {0}", field.FieldName));
 
@@ -582,21 +580,18 @@ namespace PriraTor.Plugins.SharePoint
         /// </summary>
         public int GetCustomUploadFields(ref UploadTargetField[] upload_fields, ref UserConfigurableParameter[] upload_parameters, ref UploadTargetField[] custom_fields)
         {
-            const string FOLDER_FIELD_NAME = "Folder";
-            const string CONTENT_TYPE_FIELD_NAME = "ContentType";
-
             UploadTargetField folder_field = new UploadTargetField();
             UploadTargetField content_type_field = new UploadTargetField();
 
             int num_set_fields = 0;
             foreach (UploadTargetField upload_field in upload_fields)
             {
-                if (upload_field.FieldName == FOLDER_FIELD_NAME)
+                if (upload_field.FieldName == FIELD_NAME_FOLDER)
                 {
                     folder_field = upload_field;
                     num_set_fields++;
                 }
-                if (upload_field.FieldName == CONTENT_TYPE_FIELD_NAME)
+                if (upload_field.FieldName == FIELD_NAME_CONTENT_TYPE)
                 {
                     content_type_field = upload_field;
                     num_set_fields++;
