@@ -178,7 +178,7 @@ namespace PriraTor.Plugins.SharePoint
             newSearchCriteria.Field         = SPSearchForm.SearchField_Enum.Name;
             newSearchCriteria.Comparison    = SPSearchForm.SearchComparison_Enum.Contains;
             // At most 200 results are requested.
-            newSearchCriteria.RowLimit      = 200;
+            newSearchCriteria.RowLimit      = SPSearchForm.DEFAULT_ROW_LIMIT;
             newSearchCriteria.SearchText    = "";
 
             using (SPSearchForm search_form = new SPSearchForm(_connection, false, newSearchCriteria))

@@ -37,7 +37,7 @@ namespace PriraTor.Plugins.SharePoint
             public string SearchText;
         }
 
-        private const int DEFAULT_ROW_LIMIT = 200;
+        internal const int DEFAULT_ROW_LIMIT = 200;
 
         private Connection _connection;
 
