@@ -349,15 +349,15 @@ namespace PriraTor.Plugins.SharePoint
                 // LoadFile loads from this exact path in its own load context. That is why the
                 // shared dependencies the connector needs are served by ConnectorAssemblyResolve
                 // rather than by probing.
-                foreach (Type i in Assembly.LoadFile(proxypath).GetTypes())
+                foreach (Type type in Assembly.LoadFile(proxypath).GetTypes())
                 {
                     // The first type found that implements ISharePointProxy is created and the
                     // search stops, so the connector library should expose exactly one such type
                     // with a public parameterless constructor.
-                    if (i.GetInterface(typeof(ISharePointProxy).Name, false) != null)
+                    if (type.GetInterface(typeof(ISharePointProxy).Name, false) != null)
                     {
                         Logger.LogInfoNormal("Found interface in assembly: " + proxypath);
-                        proxy = (ISharePointProxy)Activator.CreateInstance(i);
+                        proxy = (ISharePointProxy)Activator.CreateInstance(type);
                         break;
                     }
                 }

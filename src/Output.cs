@@ -157,26 +157,26 @@ namespace PriraTor.Plugins.SharePoint
 
 			if (show_dialog)
 			{
-				using (SPOutputProfileDialog folder_dlg = new SPOutputProfileDialog(_connection, title, folder, _reuse_folder, previous_document_reference))
+				using (SPOutputProfileDialog profile_dlg = new SPOutputProfileDialog(_connection, title, folder, _reuse_folder, previous_document_reference))
 				{
-					switch (folder_dlg.ShowDialog())
+					switch (profile_dlg.ShowDialog())
 					{
 						case DialogResult.OK:
-							if (folder_dlg.DocumentMode)
+							if (profile_dlg.DocumentMode)
 							{
 								mode = OutputMode.DOCUMENT;
-								folder = folder_dlg.Folder;
-								_reuse_folder = folder_dlg.ReuseFolder;
+								folder = profile_dlg.Folder;
+								_reuse_folder = profile_dlg.ReuseFolder;
 								// Clearing the latch here makes the next document go back to the
 								// configured parameter.
 								_reused_folder = _reuse_folder ? folder : "";
-								title = folder_dlg.Title;
+								title = profile_dlg.Title;
 							}
 							else
 							{
 								mode = OutputMode.VERSION;
-								documentURL = folder_dlg.DocumentURL;
-								comments = folder_dlg.Comments;
+								documentURL = profile_dlg.DocumentURL;
+								comments = profile_dlg.Comments;
 							}
 							break;
 
